@@ -18,6 +18,7 @@ public class OnPlayerCoinsX2 : MonoBehaviour
             PlayerPrefs.SetInt("CoinsX2", 8);
         }
         time = PlayerPrefs.GetInt("CoinsX2");
+        StaticParams.coinsMultiplyer = 2;
         StartCoroutine(Do());
     }
 
@@ -28,7 +29,6 @@ public class OnPlayerCoinsX2 : MonoBehaviour
             yield return new WaitForEndOfFrame();
             time -= Time.deltaTime;
         }
-        // Only resets the multiplier. This class never raises it.
         StaticParams.coinsMultiplyer = 1;   // give default coins
     }
 }

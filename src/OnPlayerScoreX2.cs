@@ -18,6 +18,7 @@ public class OnPlayerScoreX2 : MonoBehaviour
             PlayerPrefs.SetInt("ScoreX2", 8);
         }
         time = PlayerPrefs.GetInt("ScoreX2");
+        StaticParams.scoreMultiplyer = 2;
         StartCoroutine(Do());
     }
 
@@ -28,7 +29,6 @@ public class OnPlayerScoreX2 : MonoBehaviour
             yield return new WaitForEndOfFrame();
             time -= Time.deltaTime;
         }
-        // Only resets the multiplier. This class never raises it.
         StaticParams.scoreMultiplyer = 1;   // give default score
     }
 }

@@ -27,7 +27,7 @@ public class Track : MonoBehaviour
                 // extents is half the box size, so a box 100 long in Z gives 50.
                 terrainSizeZ = currentTerrain.GetComponent <BoxCollider> ().bounds.extents.z;
             } else if (_child.tag == "Coin") {
-                GameObject go_ = (GameObject)Instantiate (staticParams.list_Candies [Random.Range (0, staticParams.list_Candies.Count - 1)], _child.transform.position, Quaternion.identity);
+                GameObject go_ = (GameObject)Instantiate (staticParams.list_Candies [Random.Range (0, staticParams.list_Candies.Count)], _child.transform.position, Quaternion.identity);
                 go_.transform.parent = _child.transform;
             }
         }

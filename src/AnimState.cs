@@ -1,0 +1,1 @@
+public enum AnimState { run, jumpLoop, roll, right, left }
