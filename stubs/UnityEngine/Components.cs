@@ -29,9 +29,8 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Color color => colors.TryGetValue("_Color", out Color c) ? c : new Color(1, 1, 1);
         public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : new Color(1, 1, 1);
     }
 
     public class Renderer : Component
@@ -66,33 +65,27 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1;
         public bool freezeRotation { get; set; }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            bool once = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
-            bool perMass = mode == ForceMode.Impulse || mode == ForceMode.Force;
-            velocity += force * (once ? 1 : Time.deltaTime) / (perMass ? mass : 1);
-        }
+        // A mass of 1: an impulse changes the velocity as much as a velocity change does.
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
+            velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Time.deltaTime;
     }
 
     public class Collider : Component
     {
         public bool isTrigger { get; set; }
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => new Bounds(transform.position, size);
+        public Bounds bounds => new Bounds(transform.position, size);
     }
 
     public class SphereCollider : Collider
     {
         public float radius { get; set; } = 0.5f;
-        public override Bounds bounds => new Bounds(transform.position, Vector3.one * radius * 2);
     }
 
     public class Collision
@@ -109,12 +102,11 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = new Vector2(1, 1);
-        public Vector2 offset { get; set; }
 
         internal bool Contains(Vector2 point)
         {
             Vector3 c = transform.position;
-            return Math.Abs(point.x - c.x - offset.x) <= size.x / 2 && Math.Abs(point.y - c.y - offset.y) <= size.y / 2;
+            return Math.Abs(point.x - c.x) <= size.x / 2 && Math.Abs(point.y - c.y) <= size.y / 2;
         }
     }
 

@@ -166,7 +166,5 @@ namespace UnityEngine
         public Vector3 center, extents;
 
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
-
-        public Vector3 size => extents * 2;
     }
 }

@@ -298,8 +298,6 @@ namespace UnityEngine
 
         public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);
 
-        public int childCount => children.Count;
-
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 }

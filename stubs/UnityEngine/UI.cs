@@ -44,7 +44,6 @@ namespace UnityEngine.UI
 
     public class Image : Behaviour
     {
-        public Sprite sprite { get; set; }
         public Sprite overrideSprite { get; set; }
     }
 }
