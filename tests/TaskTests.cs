@@ -8,6 +8,14 @@ public class TaskTests
 
     static bool PopUpShown => Game.Obj("PanelTaskCompleted").activeSelf;
 
+    static void StartWithStreakUntilYesterday(int days)
+    {
+        Game.Start();
+        EZ_Time.myDateTime = day;
+        PlayerPrefs.SetInt("TaskDayPlay_dailyPlay_lastDay", day.DayOfYear - 1);
+        PlayerPrefs.SetInt("TaskDayPlay_dailyPlay_countdays", days);
+    }
+
     [Fact]
     public void TasksPanelShowsTodayAndPopUpsComeOneAfterAnother()
     {
@@ -93,10 +101,7 @@ public class TaskTests
     [Fact]
     public void FiveDaysInARowShowTheRewardAtStart()
     {
-        Game.Start();
-        EZ_Time.myDateTime = day;
-        PlayerPrefs.SetInt("TaskDayPlay_dailyPlay_lastDay", day.DayOfYear - 1);
-        PlayerPrefs.SetInt("TaskDayPlay_dailyPlay_countdays", 4);
+        StartWithStreakUntilYesterday(4);
         Host.Run(3.9f);
         Assert.False(PopUpShown);
         Host.Run(0.2f);
@@ -110,10 +115,7 @@ public class TaskTests
     [Fact]
     public void StreakGrowsDayByDayAndResetsAfterAGap()
     {
-        Game.Start();
-        EZ_Time.myDateTime = day;
-        PlayerPrefs.SetInt("TaskDayPlay_dailyPlay_lastDay", day.DayOfYear - 1);
-        PlayerPrefs.SetInt("TaskDayPlay_dailyPlay_countdays", 2);
+        StartWithStreakUntilYesterday(2);
         Game.Do("click ButtonShowTasks");
         Assert.Equal("Days left: 2", Game.Text("TaskDayPlay", "TextComment"));
         Game.Do("click ButtonShowTasks");
