@@ -132,7 +132,8 @@ namespace UnityEngine
             }
         }
 
-        static bool Runs(MonoBehaviour mb) => mb && mb.enabled && mb.awoken && mb.go.activeInHierarchy && mb.go.InScene;
+        // The frame's behaviours come from scene objects, so only what was destroyed since can have left the scene.
+        static bool Runs(MonoBehaviour mb) => mb && mb.enabled && mb.awoken && mb.go.activeInHierarchy;
 
         internal static void Step(float deltaTime)
         {
@@ -260,12 +261,9 @@ namespace UnityEngine
         /// </summary>
         public static string Contact(GameObject a, GameObject b)
         {
-            foreach (GameObject g in new[] { a, b })
-            {
-                if (!g || !g.activeInHierarchy) return "an object is missing or hidden";
-                if (!g.GetComponent<Collider>()) return g.name + " has no collider";
-            }
+            if (!a || !b || !a.activeInHierarchy || !b.activeInHierarchy) return "an object is missing or hidden";
             Collider[] ca = a.GetComponentsInChildren<Collider>(), cb = b.GetComponentsInChildren<Collider>();
+            if (ca.Length == 0 || cb.Length == 0) return (ca.Length == 0 ? a : b).name + " has no collider";
             bool trigger = ca.Concat(cb).Any(c => c.isTrigger);
             foreach (var (self, other) in new[] { (a, cb), (b, ca) })
             {
