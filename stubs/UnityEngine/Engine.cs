@@ -262,7 +262,7 @@ namespace UnityEngine
         public static string Contact(GameObject a, GameObject b)
         {
             if (!a || !b || !a.activeInHierarchy || !b.activeInHierarchy) return "an object is missing or hidden";
-            Collider[] ca = a.GetComponentsInChildren<Collider>(), cb = b.GetComponentsInChildren<Collider>();
+            Collider[] ca = a.components.OfType<Collider>().ToArray(), cb = b.components.OfType<Collider>().ToArray();
             if (ca.Length == 0 || cb.Length == 0) return (ca.Length == 0 ? a : b).name + " has no collider";
             bool trigger = ca.Concat(cb).Any(c => c.isTrigger);
             foreach (var (self, other) in new[] { (a, cb), (b, ca) })
