@@ -90,7 +90,7 @@ public static class Scenes
         crystals.spriteCrystalNotActual = NewSprite("CrystalNotActual");
         crystals.spriteTaskCompleted = NewSprite("TaskCrystalsCompleted");
         Obj<Task_DailyPlay>("Task_DailyPlay", v);
-        Obj<Task_TimePlay>("Task_TimePlay", v);
+        Obj<Task_TimePlay>("Task_TimePlay", v).targetTime = 10;
 
         GameObject panel = Obj("PanelTasks", v);
         foreach (string task in new[] { "TaskCountPlay", "TaskCrystals", "TaskDayPlay", "TaskTimePlay" })

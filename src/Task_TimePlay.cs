@@ -15,6 +15,7 @@ public class Task_TimePlay : TaskBase
     /// </summary>
     public float targetTime=1;
     public static float timeSpend;
+    static float timeSaved;
 
     void Awake ()
     {
@@ -114,7 +115,9 @@ public class Task_TimePlay : TaskBase
     {
         // The key is the day of year alone, for example "45_timePlay", with no task-name prefix.
         float cTime = PlayerPrefs.GetFloat (EZ_Time.myDateTime.DayOfYear + "_timePlay");
-        timeSpend = timeSpend + cTime;
+        // What is stored for today, plus what was played since the last save.
+        timeSpend = cTime + (timeSpend - timeSaved);
+        timeSaved = timeSpend;
         PlayerPrefs.SetFloat (EZ_Time.myDateTime.DayOfYear + "_timePlay", timeSpend);
     }
 

@@ -151,17 +151,21 @@ public class TaskTests
     public void PlayTimeAddsUpWhileRunningAndPaysPastTheTarget()
     {
         Game.Start("game");
-        float time = Task_TimePlay.timeSpend;
-        Host.Run(1);
-        Assert.Equal(time + 1, Task_TimePlay.timeSpend, 2);
-        Game.Do("touch Player Obstacle1");
-        time = Task_TimePlay.timeSpend;
-        Host.Run(1);
-        Assert.Equal(time, Task_TimePlay.timeSpend);
-        Game.Do("click ButtonShowTasks_InGame");
+        EZ_Time.myDateTime = day;
+        string key = day.DayOfYear + "_timePlay";
+        // Played earlier today.
+        PlayerPrefs.SetFloat(key, 590);
+        Host.Run(3);
+        Game.Do("click ButtonShowTasks_InGame", "click ButtonShowTasks_InGame", "click ButtonShowTasks_InGame");
+        Assert.Equal(593, PlayerPrefs.GetFloat(key), 0);
         Assert.Equal("Left 0 min", Game.Text("TaskTimePlay", "TextComment"));
+        Game.Do("touch Player Obstacle1");
         Assert.False(PopUpShown);
-        Task_TimePlay.timeSpend = 61;
+        Host.Run(10);
+        Game.Do("click ButtonShowTasks_InGame");
+        Assert.Equal(593, PlayerPrefs.GetFloat(key), 0);
+        Game.Do("scene game");
+        Host.Run(8);
         Controller.instance.GameOver();
         Assert.Equal("Task completed: 10 minutes played!", Game.Text("TextTaskCompleted"));
         Game.Do("click ButtonPanelTaskConfirm");
