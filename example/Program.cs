@@ -12,6 +12,7 @@ public static class Program
     {
         Scenes.Register();
         Application.LoadLevel("mainmenu");
+        Host.Step();
         string line;
         while ((line = System.Console.ReadLine()) != null)
         {
@@ -63,7 +64,8 @@ public static class Program
             case "touch": Touch(a); break;
             case "send": go = Named(head); if (go) go.SendMessage(a[a.Length - 1]); break;
             case "start": go = Named(head); if (go) StartNamed(go, a[a.Length - 1]); break;
-            case "show": go = Named(arg); if (go) Say(Show(go)); break;
+            case "show": go = Path(arg); if (go) Say(Show(go)); break;
+            case "pick": go = Named("Picker 2.0"); if (go) go.GetComponent<ColorPicker>().CurrentColor = new Color(F(a[0]), F(a[1]), F(a[2])); break;
             case "pref": Say(arg + " = " + (Host.Pref(arg) ?? "(unset)")); break;
             default: Say("unknown command: " + cmd); break;
         }
@@ -77,6 +79,20 @@ public static class Program
             if (go.name == name && (!found || go.activeInHierarchy && !found.activeInHierarchy)) found = go;
         if (!found) Say("no object " + name);
         return found;
+    }
+
+    // The first name is found as by Named, each next one among the children of the last.
+    static GameObject Path(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject go = Named(names[0]);
+        for (int i = 1; go && i < names.Length; i++)
+        {
+            Transform child = go.transform.Find(names[i]);
+            if (!child) Say(go.name + " has no child " + names[i]);
+            go = child ? child.gameObject : null;
+        }
+        return go;
     }
 
     static GameObject Active(string name)
@@ -121,14 +137,17 @@ public static class Program
 
     static string Show(GameObject go)
     {
-        Vector3 p = go.transform.position;
-        string s = string.Format(inv, "{0}: {1} at ({2:0.##}, {3:0.##}, {4:0.##})", go.name, go.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z);
+        Vector3 p = go.transform.position, r = go.transform.rotation.eulerAngles;
+        string s = string.Format(inv, "{0}: {1} at ({2:0.##}, {3:0.##}, {4:0.##}), rotation ({5:0.##}, {6:0.##}, {7:0.##})", go.name, go.activeInHierarchy ? "active" : "inactive", p.x, p.y, p.z, r.x, r.y, r.z);
         Text text = go.GetComponent<Text>();
         Animator animator = go.GetComponent<Animator>();
         Renderer renderer = go.GetComponent<Renderer>();
+        Image image = go.GetComponent<Image>();
         if (text) s += ", text \"" + (text.text ?? "").Replace("\n", "\\n") + "\"";
         if (animator) s += ", animator " + (animator.state ?? "none") + (animator.enabled ? "" : " (disabled)");
+        if (renderer) s += ", renderer " + (renderer.enabled ? "on" : "off");
         if (renderer && renderer.material) s += ", colour " + renderer.material.color;
+        if (image) s += ", sprite " + (image.overrideSprite ? image.overrideSprite.name : "none");
         return s;
     }
 }

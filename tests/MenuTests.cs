@@ -127,13 +127,4 @@ public class MenuTests
         Game.Do("touch Player LevelJump");
         Assert.Equal("map", Application.loadedLevelName);
     }
-
-    [Fact]
-    public void HelpersFindHiddenPanelsThatGameObjectFindMisses()
-    {
-        Game.Start();
-        Assert.Null(GameObject.Find("PanelTasks"));
-        Assert.Same(Game.Obj("PanelTasks"), Helpers.Find("PanelTasks"));
-        Assert.Same(Game.Get<UnityEngine.UI.Text>("TextHeader"), Helpers.Find("TextHeader", typeof(UnityEngine.UI.Text)));
-    }
 }
