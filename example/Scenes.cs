@@ -198,6 +198,7 @@ public static class Scenes
         follow.follow = player.transform;
         follow.distanceAway = 5;
         follow.distanceUp = 3;
+        follow.smooth = 0.05f;
         cam.transform.localPosition = new Vector3(0, 3, -5);
 
         GameObject section = Obj("section");

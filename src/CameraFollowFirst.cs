@@ -5,6 +5,7 @@ public class CameraFollowFirst : MonoBehaviour
     public GameObject target;
     public float targetUP;
     public float targetDistance;
+    Vector3 _from = Vector3.zero;
 
     void Start ()
     {
@@ -12,13 +13,11 @@ public class CameraFollowFirst : MonoBehaviour
     void Update ()
     {
 
-        Vector3 _from = Vector3.zero;
         Vector3 _to = target.transform.forward * 5;
 
-        // Sits 5 units behind the target's facing, then y and z are scaled as world coordinates,
-        // not offsets.
+        // Sits 5 units behind the target's facing, then targetUP higher and targetDistance further back.
         Vector3 _targetPos = (target.transform.position - _to);
-        Vector3 _target = new Vector3(_targetPos.x, _targetPos.y * targetUP, _targetPos.z * targetDistance);
+        Vector3 _target = _targetPos + Vector3.up * targetUP - target.transform.forward * targetDistance;
 
         transform.position = Vector3.SmoothDamp(transform.position, _target, ref _from, .05f);
         transform.rotation = target.transform.rotation;

@@ -109,9 +109,9 @@ public class ColorWorker : MonoBehaviour
                 SkinnedMeshRenderer smr = child.GetComponent<SkinnedMeshRenderer>();
                 smr.material.shader = Shader.Find("Standard");
 
-                // PlayerPrefs.GetFloat returns 0 for a missing key, so defaults are written when
-                // nothing is stored and also when the saved red is exactly 0. Each branch rewrites
-                // all three parts, not only the one being applied.
+                // PlayerPrefs.GetFloat returns 0 for a missing key, so a branch is taken when
+                // nothing is stored and also when the saved red is exactly 0. Each branch stores
+                // defaults for the parts of the character that have no saved colour yet.
                 if (_player.name == "player0" && PlayerPrefs.GetFloat(_player.name + _objectToChange + "_r") == 0)
                 {
                     StoreDefaultColor(_player.name, "hair",         1f          ,  0     , .6f     , 1f);
@@ -174,10 +174,12 @@ public class ColorWorker : MonoBehaviour
         }
     }
     /// <summary>
-    /// Overwrites all four channel keys unconditionally.
+    /// Writes all four channel keys, unless a colour is already saved for the part.
     /// </summary>
     void StoreDefaultColor(string playerName, string _objectToChange, float r, float g, float b, float a)
     {
+        if (PlayerPrefs.HasKey(playerName + _objectToChange + "_r"))
+            return;
         PlayerPrefs.SetFloat(playerName + _objectToChange + "_r", r);
         PlayerPrefs.SetFloat(playerName + _objectToChange + "_g", g);
         PlayerPrefs.SetFloat(playerName + _objectToChange + "_b", b);

@@ -40,7 +40,8 @@ public class OnPlayerShield : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         Destroy(goEffectOnPlayer);
-        playerMoveVer3.god = false;
+        // A turbo still running keeps the player invulnerable.
+        playerMoveVer3.god = playerMoveVer3.GetComponent<OnPlayerTurbo>();
         // Removing itself lets a later shield start over from Start.
         Destroy(GetComponent<OnPlayerShield>());
     }

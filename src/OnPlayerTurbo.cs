@@ -58,7 +58,8 @@ public class OnPlayerTurbo : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         StaticParams.scoreMultiplyer = 1;
-        playerMoveVer3.god = false;
+        // A shield still running keeps the player invulnerable.
+        playerMoveVer3.god = playerMoveVer3.GetComponent<OnPlayerShield>();
         Destroy(GetComponent<OnPlayerTurbo>());
     }
 

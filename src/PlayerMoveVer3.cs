@@ -159,7 +159,7 @@ public class PlayerMoveVer3 : MonoBehaviour
             else
                 if ((Input.mousePosition.y - currentPos.y) > 20)
             {
-                if ((Input.mousePosition.x - currentPos.x) > 0)
+                if ((Input.mousePosition.x - currentPos.x) >= 0)
                 {
                     if (Angle > 45 && Angle <= 90)
                     {
@@ -176,7 +176,7 @@ public class PlayerMoveVer3 : MonoBehaviour
                 else
                     if ((Input.mousePosition.x - currentPos.x) < 0)
                 {
-                    if (Angle < -45 && Angle >= -89)
+                    if (Angle < -45 && Angle >= -90)
                     {
                         Jump();
                         activeInput = false;
@@ -192,9 +192,9 @@ public class PlayerMoveVer3 : MonoBehaviour
             else
                 if ((Input.mousePosition.y - currentPos.y) < -20)
             {
-                if ((Input.mousePosition.x - currentPos.x) > 0)
+                if ((Input.mousePosition.x - currentPos.x) >= 0)
                 {
-                    if (Angle > -89 && Angle < -45)
+                    if (Angle >= -90 && Angle < -45)
                     {
                         animator.Play("Roll");
                         animState = AnimState.roll;
@@ -211,7 +211,7 @@ public class PlayerMoveVer3 : MonoBehaviour
                 else
                     if ((Input.mousePosition.x - currentPos.x) < 0)
                 {
-                    if (Angle > 45 && Angle < 89)
+                    if (Angle > 45 && Angle <= 90)
                     {
                         animator.Play("Roll");
                         animState = AnimState.roll;

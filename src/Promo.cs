@@ -48,10 +48,12 @@ public class Promo : MonoBehaviour
     void Update()
     {
 
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.Q))
         {
             GiveReward();
         }
+#endif
     }
 
     void CheckIsNeedGiveReward()

@@ -32,6 +32,9 @@ public class Task_CountPlay : TaskBase
 
 	void TaskController_OnButtonTaskCompletedPanelPressed ()
 	{
+		// Any task's pop-up raises this, so only a reached and unpaid target pays.
+		if (!CheckIsTaskCompleted () || !IsNeedGiveTodayReward ())
+			return;
 		GiveReward();
 
 		// Keyed by day of year, so the reward is confirmed at most once a day, e.g.

@@ -30,6 +30,9 @@ public class Task_DailyPlay : TaskBase
     void TaskController_OnButtonTaskCompletedPanelPressed ()
     {
         Debug.Log ("1111111111111");
+        // Any task's pop-up raises this, so only a reached and unpaid streak pays.
+        if (!CheckIsTaskCompleted () || !IsNeedGiveTodayReward ())
+            return;
 
         // The key includes the day of year, for example "TaskDayPlay45_confirmed", so confirming
         // only marks today's reward as taken.

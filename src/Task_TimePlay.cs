@@ -29,6 +29,9 @@ public class Task_TimePlay : TaskBase
     void TaskController_OnButtonTaskCompletedPanelPressed ()
     {
         Debug.Log ("1111111111111");
+        // Any task's pop-up raises this, so only a reached and unpaid target pays.
+        if (!CheckIsTaskCompleted () || !IsNeedGiveTodayReward ())
+            return;
         GiveReward ();
         // The confirm flag is keyed by day of year, so each calendar day allows one reward.
         PlayerPrefs.SetInt (taskName + EZ_Time.myDateTime.DayOfYear + "_confirmed",1);

@@ -8,6 +8,7 @@ public class ThirdPersonCamera : MonoBehaviour
     public bool lookInFace;
     private GameObject hovercraft;
     private Vector3 targetPosition;
+    private Vector3 velocityCameraFollow;
    
     public Transform follow;
 
@@ -32,7 +33,6 @@ public class ThirdPersonCamera : MonoBehaviour
             targetPosition = follow.position + Vector3.up * distanceUp - follow.forward * distanceAway;
         }
 
-        Vector3 velocityCameraFollow = Vector3.zero;
-        transform.position = Vector3.SmoothDamp (transform.position, targetPosition, ref velocityCameraFollow, 0.05f);
+        transform.position = Vector3.SmoothDamp (transform.position, targetPosition, ref velocityCameraFollow, smooth);
     }
 }

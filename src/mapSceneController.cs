@@ -84,7 +84,8 @@ public class mapSceneController : MonoBehaviour
 
 					foreach (RaycastHit2D lel in hit) {
 						if (lel.collider.GetComponent<LevelItem> ()) {
-							lel.collider.GetComponent<Animator> ().Play ("MapPoint");
+							if (lel.collider.GetComponent<Animator> ())
+								lel.collider.GetComponent<Animator> ().Play ("MapPoint");
 							lel.collider.GetComponent<LevelItem> ().LoadLevel ();
 						}
 					}

@@ -90,6 +90,12 @@ public class MenuTests
         Assert.Equal("map", Application.loadedLevelName);
         Game.Do("click ButtonGoToMainMenu", "wait 0.6");
         Assert.Equal("mainmenu", Application.loadedLevelName);
+        // A level without an animator loads all the same.
+        Game.Do("scene map");
+        Object.Destroy(Game.Get<Animator>("Level2"));
+        Host.Step();
+        Game.Do("tap 540 960", "wait 0.6");
+        Assert.Equal("game", Application.loadedLevelName);
     }
 
     [Fact]
@@ -100,7 +106,7 @@ public class MenuTests
         Host.Run(1);
         Vector3 player = Game.Position("Player");
         Game.Near(player + new Vector3(0, 3, -5), Game.Position("Main Camera"));
-        Game.Near(player + new Vector3(0, 0, -5), Game.Position("CameraFollow"));
+        Game.Near(player + new Vector3(0, 1, -6), Game.Position("CameraFollow"));
         Assert.Equal(180, Game.Obj("Billboard").transform.localEulerAngles.y, 2);
         Assert.True(Game.Get<Renderer>("Billboard").enabled);
 

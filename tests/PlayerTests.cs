@@ -110,7 +110,8 @@ public class PlayerTests
     public void TurboSpeedsUpThenFallsBack()
     {
         Game.Start("game");
-        Game.Do("touch Player turbo", "wait 3");
+        PlayerPrefs.SetInt("shield", 12);
+        Game.Do("touch Player shield", "touch Player turbo", "wait 3");
         Assert.Contains("sound: getitem", Game.Output.ToString());
         Assert.Equal(40, move.speedMoveForvard);
         Assert.Equal(3, StaticParams.scoreMultiplyer);
@@ -119,8 +120,18 @@ public class PlayerTests
         Host.Run(4.1f);
         Assert.Equal(20, move.speedMoveForvard);
         Assert.Equal(1, StaticParams.scoreMultiplyer);
-        Assert.False(move.god);
         Assert.Null(player.GetComponent<OnPlayerTurbo>());
+        // The shield outlasts the turbo, and a turbo outlasts the next shield.
+        Assert.True(move.god);
+        Host.Run(5);
+        Assert.False(move.god);
+        PlayerPrefs.SetInt("shield", 1);
+        foreach (string bonus in new[] { "shield", "turbo" })
+            Object.Instantiate(Resources.Load<GameObject>("RoadElements/" + bonus)).name = bonus + "2";
+        Game.Do("touch Player shield2", "touch Player turbo2", "wait 2");
+        Assert.True(move.god);
+        Host.Run(6);
+        Assert.False(move.god);
     }
 
     [Fact]

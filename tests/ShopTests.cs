@@ -108,6 +108,10 @@ public class ShopTests
         Assert.Equal(185 / 255f, Part("player0", "body").material.color.g, 3);
         worker.ApplyStartColor(Game.Obj("player1").transform, "hair");
         Assert.Equal(0.466666f, Part("player1", "hair").material.color.b, 3);
+        // The body's default red is 0; applying it leaves the saved hair alone.
+        PlayerPrefs.SetFloat("player1hair_g", 0.2f);
+        worker.ApplyStartColor(Game.Obj("player1").transform, "body");
+        Assert.Equal(0.2f, PlayerPrefs.GetFloat("player1hair_g"));
         PlayerPrefs.SetFloat("player0tail_r", 0.5f);
         PlayerPrefs.SetFloat("player0tail_g", 0.5f);
         worker.ApplyStartColor(Game.Obj("player0").transform, "tail");

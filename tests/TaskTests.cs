@@ -48,17 +48,18 @@ public class TaskTests
     {
         Game.Start("game");
         EZ_Time.myDateTime = day;
-        // Today's play-time reward is taken, so only this task's pop-up can come.
-        PlayerPrefs.SetInt("TaskTimePlay" + day.DayOfYear + "_confirmed", 1);
-        for (int i = 0; i < 19; i++) Controller.instance.GameOver();
-        Game.Do("click ButtonShowTasks");
-        Assert.Equal("Games left: 1", Game.Text("TaskCountPlay", "TextComment"));
+        for (int i = 0; i < 18; i++) Controller.instance.GameOver();
         Assert.False(PopUpShown);
+        // Another task's pop-up, confirmed before the target, pays nothing.
+        Game.Do("send Task_Crystals AddQueueCrystalFound");
+        Controller.instance.GameOver();
+        Game.Do("click ButtonPanelTaskConfirm", "click ButtonShowTasks");
+        Assert.Equal(0, Game.Money);
+        Assert.Equal("Games left: 1", Game.Text("TaskCountPlay", "TextComment"));
         Controller.instance.GameOver();
         Assert.Equal("Task completed: 20 games played!", Game.Text("TextTaskCompleted"));
         Game.Do("click ButtonPanelTaskConfirm");
-        // Every task that listens to the confirm button pays its 400.
-        Assert.Equal(1200, Game.Money);
+        Assert.Equal(400, Game.Money);
         Controller.instance.GameOver();
         Assert.False(PopUpShown);
         Game.Do("click ButtonShowTasks");
@@ -108,7 +109,7 @@ public class TaskTests
         Assert.True(PopUpShown);
         Assert.Equal("Task completed: 5 days in a row!", Game.Text("TextTaskCompleted"));
         Game.Do("click ButtonPanelTaskConfirm");
-        Assert.Equal(1200, Game.Money);
+        Assert.Equal(400, Game.Money);
         Assert.Equal(0, PlayerPrefs.GetInt("TaskDayPlay_dailyPlay_countdays"));
     }
 
@@ -118,7 +119,11 @@ public class TaskTests
         StartWithStreakUntilYesterday(2);
         Game.Do("click ButtonShowTasks");
         Assert.Equal("Days left: 2", Game.Text("TaskDayPlay", "TextComment"));
-        Game.Do("click ButtonShowTasks");
+        // Another task's pop-up, confirmed while the streak builds, neither pays nor resets it.
+        Game.Do("send Task_Crystals AddQueueCrystalFound");
+        TaskController.instance.OnGameoverCheckCompletedTasks();
+        Game.Do("click ButtonPanelTaskConfirm", "click ButtonShowTasks");
+        Assert.Equal(0, Game.Money);
         Assert.Equal("Days left: 2", Game.Text("TaskDayPlay", "TextComment"));
         EZ_Time.myDateTime = day.AddDays(1);
         Game.Do("click ButtonShowTasks");
@@ -169,6 +174,6 @@ public class TaskTests
         Controller.instance.GameOver();
         Assert.Equal("Task completed: 10 minutes played!", Game.Text("TextTaskCompleted"));
         Game.Do("click ButtonPanelTaskConfirm");
-        Assert.Equal(1200, Game.Money);
+        Assert.Equal(400, Game.Money);
     }
 }

@@ -360,6 +360,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => store[key] = value;
         public static float GetFloat(string key, float defaultValue = 0) => store.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static void SetFloat(string key, float value) => store[key] = value;
+        public static bool HasKey(string key) => store.ContainsKey(key);
 
         // Prefs live in memory here, so there is nothing to write.
         public static void Save() { }
