@@ -48,14 +48,15 @@ public class TaskTests
     {
         Game.Start("game");
         EZ_Time.myDateTime = day;
-        for (int i = 0; i < 18; i++) Controller.instance.GameOver();
+        for (int i = 0; i < 19; i++) Controller.instance.GameOver();
+        Game.Do("click ButtonShowTasks");
+        Assert.Equal("Games left: 1", Game.Text("TaskCountPlay", "TextComment"));
         Assert.False(PopUpShown);
         // Another task's pop-up, confirmed before the target, pays nothing.
         Game.Do("send Task_Crystals AddQueueCrystalFound");
-        Controller.instance.GameOver();
-        Game.Do("click ButtonPanelTaskConfirm", "click ButtonShowTasks");
+        TaskController.instance.OnGameoverCheckCompletedTasks();
+        Game.Do("click ButtonPanelTaskConfirm");
         Assert.Equal(0, Game.Money);
-        Assert.Equal("Games left: 1", Game.Text("TaskCountPlay", "TextComment"));
         Controller.instance.GameOver();
         Assert.Equal("Task completed: 20 games played!", Game.Text("TextTaskCompleted"));
         Game.Do("click ButtonPanelTaskConfirm");
