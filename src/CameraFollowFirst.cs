@@ -5,7 +5,7 @@ public class CameraFollowFirst : MonoBehaviour
     public GameObject target;
     public float targetUP;
     public float targetDistance;
-    Vector3 _from = Vector3.zero;
+    Vector3 velocity = Vector3.zero;
 
     void Start ()
     {
@@ -19,7 +19,7 @@ public class CameraFollowFirst : MonoBehaviour
         Vector3 _targetPos = (target.transform.position - _to);
         Vector3 _target = _targetPos + Vector3.up * targetUP - target.transform.forward * targetDistance;
 
-        transform.position = Vector3.SmoothDamp(transform.position, _target, ref _from, .05f);
+        transform.position = Vector3.SmoothDamp(transform.position, _target, ref velocity, .05f);
         transform.rotation = target.transform.rotation;
     }
 }

@@ -74,7 +74,7 @@ public class ColorWorker : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        Color bla = colorPicker.CurrentColor;
+        Color color = colorPicker.CurrentColor;
 
         foreach (Transform child in _player)
         {
@@ -87,13 +87,13 @@ public class ColorWorker : MonoBehaviour
                 foreach (Material mat in smr.materials)
                 {
                     mat.shader = Shader.Find("Standard");
-                    mat.SetColor("_Color", new Color(bla.r, bla.g, bla.b, bla.a));
+                    mat.SetColor("_Color", new Color(color.r, color.g, color.b, color.a));
                 }
 
-                PlayerPrefs.SetFloat(_player.name + objectToChange + "_r", bla.r);
-                PlayerPrefs.SetFloat(_player.name + objectToChange + "_g", bla.g);
-                PlayerPrefs.SetFloat(_player.name + objectToChange + "_b", bla.b);
-                PlayerPrefs.SetFloat(_player.name + objectToChange + "_a", bla.a); 
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_r", color.r);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_g", color.g);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_b", color.b);
+                PlayerPrefs.SetFloat(_player.name + objectToChange + "_a", color.a); 
 
                 break;
             }

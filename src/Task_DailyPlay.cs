@@ -77,9 +77,9 @@ public class Task_DailyPlay : TaskBase
             daysPlayPodryad=PlayerPrefs.GetInt(taskName+"_dailyPlay_countdays");
             break;
         case DayChangeType.nextDay:
-            int temp=PlayerPrefs.GetInt(taskName+"_dailyPlay_lastDay");
-            Debug.Log("DayChangeType.nextDay  "+temp+1);
-            if(temp+1==EZ_Time.myDateTime.DayOfYear)
+            int lastDay=PlayerPrefs.GetInt(taskName+"_dailyPlay_lastDay");
+            Debug.Log("DayChangeType.nextDay  "+lastDay+1);
+            if(lastDay+1==EZ_Time.myDateTime.DayOfYear)
             {
                 daysPlayPodryad=PlayerPrefs.GetInt(taskName+"_dailyPlay_countdays");
             daysPlayPodryad++;

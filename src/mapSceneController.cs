@@ -23,20 +23,20 @@ public class mapSceneController : MonoBehaviour
 	void Start ()
 	{
 		LevelItem[] levelItemArray = FindObjectsOfType<LevelItem> ();
-		foreach (LevelItem lel in levelItemArray) {
-			list_LevelItem.Add (lel);
+		foreach (LevelItem levelItem in levelItemArray) {
+			list_LevelItem.Add (levelItem);
 		}
 
 		// After sorting by levelNumber, the first unpassed item is the lowest-numbered one.
-		list_LevelItem.Sort (delegate(LevelItem us1, LevelItem us2) {
-			return us1.levelNumber.CompareTo (us2.levelNumber);
+		list_LevelItem.Sort (delegate(LevelItem a, LevelItem b) {
+			return a.levelNumber.CompareTo (b.levelNumber);
 		});
 
-		foreach (LevelItem lel in list_LevelItem) {
-			if (!lel.isLevelPassed) {
+		foreach (LevelItem levelItem in list_LevelItem) {
+			if (!levelItem.isLevelPassed) {
 				// A z of -10 keeps the camera in front of the 2D map plane.
-				transform.position = new Vector3 (lel.transform.position.x, lel.transform.position.y, -10);
-				lel.SetThisNextLevel ();
+				transform.position = new Vector3 (levelItem.transform.position.x, levelItem.transform.position.y, -10);
+				levelItem.SetThisNextLevel ();
 				break;
 			}
 		}
@@ -62,12 +62,12 @@ public class mapSceneController : MonoBehaviour
 
 			clickPosition = cam.ScreenToWorldPoint (Input.mousePosition);
 			// A zero direction makes RaycastAll return every 2D collider under the point.
-			RaycastHit2D[] hit = Physics2D.RaycastAll (clickPosition, Vector2.zero);
+			RaycastHit2D[] hits = Physics2D.RaycastAll (clickPosition, Vector2.zero);
 
-			if (hit != null) {
-				foreach (RaycastHit2D lel in hit) {
-					if (lel.collider.GetComponent<LevelItem> () && lel.collider.GetComponent<Animator> ()) {
-						lel.collider.GetComponent<Animator> ().Play ("MapPoint");
+			if (hits != null) {
+				foreach (RaycastHit2D hit in hits) {
+					if (hit.collider.GetComponent<LevelItem> () && hit.collider.GetComponent<Animator> ()) {
+						hit.collider.GetComponent<Animator> ().Play ("MapPoint");
 					}
 				}
 			}
@@ -79,14 +79,14 @@ public class mapSceneController : MonoBehaviour
 			// A press and release within 0.5 world units counts as a tap. A longer move is treated
 			// as a drag and loads nothing.
 			if (Vector2.Distance (clickPosition, clickPositionEnd) < 0.5f) {
-				RaycastHit2D[] hit = Physics2D.RaycastAll (clickPositionEnd, Vector2.zero);
-				if (hit != null) {
+				RaycastHit2D[] hits = Physics2D.RaycastAll (clickPositionEnd, Vector2.zero);
+				if (hits != null) {
 
-					foreach (RaycastHit2D lel in hit) {
-						if (lel.collider.GetComponent<LevelItem> ()) {
-							if (lel.collider.GetComponent<Animator> ())
-								lel.collider.GetComponent<Animator> ().Play ("MapPoint");
-							lel.collider.GetComponent<LevelItem> ().LoadLevel ();
+					foreach (RaycastHit2D hit in hits) {
+						if (hit.collider.GetComponent<LevelItem> ()) {
+							if (hit.collider.GetComponent<Animator> ())
+								hit.collider.GetComponent<Animator> ().Play ("MapPoint");
+							hit.collider.GetComponent<LevelItem> ().LoadLevel ();
 						}
 					}
 				}
