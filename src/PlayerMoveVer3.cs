@@ -234,30 +234,26 @@ public class PlayerMoveVer3 : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the angle in degrees, from -90 to 90, of the line from form to to. Points (30, 30)
-    /// apart give 45. Left or right direction is lost and must be taken from dx.
+    /// Returns the angle in degrees, from -90 to 90, of the line between the two points. Points
+    /// (30, 30) apart give 45. Left or right direction is lost and must be taken from dx.
     /// </summary>
-    public static float GetAngle(Vector3 form, Vector3 to)
+    public static float GetAngle(Vector3 from, Vector3 to)
     {
-        Vector3 v3 = Vector3.zero;
-        v3.x = to.x;
-        v3.y = form.y;
+        float dy, dx, tan;
 
-        float left, right, tan;
-
-        left = (to.y - v3.y);
-        right = (v3.x - form.x);
+        dy = (to.y - from.y);
+        dx = (to.x - from.x);
 
         // With equal x, float division gives ±infinity and the result is ±90, or NaN when both
         // differences are zero.
-        tan = left / right;
+        tan = dy / dx;
 
         return RadToDegree(Mathf.Atan(tan));
     }
 
-    public static float RadToDegree(float radius)
+    public static float RadToDegree(float radians)
     {
-        return ((float)(((float)(radius * 180)) / ((float)System.Math.PI)));
+        return radians * 180 / (float)System.Math.PI;
     }
     #endregion==================
     //MOVEMENTS

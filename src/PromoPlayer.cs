@@ -36,17 +36,17 @@ public class PromoPlayer : MonoBehaviour
             ButtonGetFree.onClick.AddListener(delegate 
             {
                 PanelPromoApp.SetActive(true);
-                SetActiveFalseOtherElements(false);
+                SetActiveOtherElements(false);
             });
             buttonOpenGPlay.onClick.AddListener(delegate
             {
                 Application.OpenURL("market://details?id=" + bundleID);
-                SetActiveFalseOtherElements(true);
+                SetActiveOtherElements(true);
             });
             buttonClose.onClick.AddListener(delegate
             {
                 PanelPromoApp.SetActive(false);
-                SetActiveFalseOtherElements(true);
+                SetActiveOtherElements(true);
             });
             list_OtherObjects.Add((GameObject)Helpers.Find("PanelShopPlayers", typeof(GameObject))); 
 
@@ -54,7 +54,7 @@ public class PromoPlayer : MonoBehaviour
         }
     }
 
-    void SetActiveFalseOtherElements(bool _bool)
+    void SetActiveOtherElements(bool _bool)
     {
         foreach (GameObject item in list_OtherObjects)
         {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class ShopControllerBonusesLlider : MonoBehaviour {
 
 	GameObject goShopUI;
-    Text TextPrice_bonuses;
+    Text textMoney;
 
     public List<string> list_bonusesNames = new List<string>();
 
@@ -30,7 +30,7 @@ public class ShopControllerBonusesLlider : MonoBehaviour {
             goShopUI = (GameObject)Helpers.Find("PanelShopBonuses", typeof(GameObject));
             goShopUI.SetActive(true);
 
-            TextPrice_bonuses = (Text)Helpers.Find("TextMoney_bonuses", typeof(Text));
+            textMoney = (Text)Helpers.Find("TextMoney_bonuses", typeof(Text));
 
 
             foreach (string currentName in list_bonusesNames)
@@ -170,7 +170,7 @@ public class ShopControllerBonusesLlider : MonoBehaviour {
 
     void RefreshPanel()
     {
-        TextPrice_bonuses.text = PlayerPrefs.GetInt("money").ToString();
+        textMoney.text = PlayerPrefs.GetInt("money").ToString();
        
 
         foreach (BonusesButtonsParams currentButtonParam in list_BonusesButtonsParams)
