@@ -3,7 +3,7 @@ using UnityEngine;
 [AddComponentMenu("Camera-Control/Mouse Look")]
 public class MouseLook : MonoBehaviour
 {
-	public MouseLook.RotationAxes axes = MouseLook.RotationAxes.MouseXAndY;
+	public RotationAxes axes = RotationAxes.MouseXAndY;
 	public float sensitivityX = 15f;
 	public float sensitivityY = 15f;
 	public float minimumX = -360f;
@@ -14,35 +14,35 @@ public class MouseLook : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.axes == RotationAxes.MouseXAndY)
+		if (axes == RotationAxes.MouseXAndY)
 		{
 			// Yaw is read back from the transform, but pitch is kept in rotationY. Reading the
 			// euler pitch back would wrap to 0–360 and break the clamp.
-			float yAxis = base.transform.localEulerAngles.y + Input.GetAxis("Mouse X") * this.sensitivityX;
-			this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
-			this.rotationY = Mathf.Clamp(this.rotationY, this.minimumY, this.maximumY);
+			float yAxis = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
+			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+			rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 			// Pitch is negated because a positive X euler angle tilts the view down, while moving
 			// the mouse up should look up.
-			base.transform.localEulerAngles = new Vector3(-this.rotationY, yAxis, 0f);
+			transform.localEulerAngles = new Vector3(-rotationY, yAxis, 0f);
 		}
-		else if (this.axes == RotationAxes.MouseX)
+		else if (axes == RotationAxes.MouseX)
 		{
-			base.transform.Rotate(0f, Input.GetAxis("Mouse X") * this.sensitivityX, 0f);
+			transform.Rotate(0f, Input.GetAxis("Mouse X") * sensitivityX, 0f);
 		}
 		else
 		{
-			this.rotationY += Input.GetAxis("Mouse Y") * this.sensitivityY;
-			this.rotationY = Mathf.Clamp(this.rotationY, this.minimumY, this.maximumY);
-			base.transform.localEulerAngles = new Vector3(-this.rotationY, base.transform.localEulerAngles.y, 0f);
+			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+			rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
+			transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0f);
 		}
 	}
 
 	private void Start()
 	{
 		// Freezing rotation stops physics from turning the body against the mouse.
-		if (base.GetComponent<Rigidbody>())
+		if (GetComponent<Rigidbody>())
 		{
-			base.GetComponent<Rigidbody>().freezeRotation = true;
+			GetComponent<Rigidbody>().freezeRotation = true;
 		}
 	}
 

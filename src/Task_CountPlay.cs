@@ -122,7 +122,7 @@ public class Task_CountPlay : TaskBase
 			}
 
 
-			currentTaskPanelParams.goImageTaskCompleted.SetActive(false);;
+			currentTaskPanelParams.goImageTaskCompleted.SetActive(false);
 		}
 
 

@@ -131,10 +131,10 @@ public class Task_DailyPlay : TaskBase
         switch (WhatIsTheDay (taskName)) {
         case DayChangeType.sameDay:
             
-            currentTaskPanelParams.textTextComment.text =Language.Translate(TextMessage.taskDayPlay_DaysLeft)+" "+ (5- daysPlayPodryad);
+            currentTaskPanelParams.textTextComment.text =Language.Translate(TextMessage.taskDayPlay_DaysLeft)+" "+ (targetDaysPodryad- daysPlayPodryad);
             break;
         case DayChangeType.nextDay:
-            currentTaskPanelParams.textTextComment.text =Language.Translate(TextMessage.taskDayPlay_DaysLeft)+" "+ (5- daysPlayPodryad);
+            currentTaskPanelParams.textTextComment.text =Language.Translate(TextMessage.taskDayPlay_DaysLeft)+" "+ (targetDaysPodryad- daysPlayPodryad);
             break;
         case DayChangeType.noInternet:
             currentTaskPanelParams.textTextComment.text =Language.Translate(TextMessage.noInternet);
